@@ -1,0 +1,35 @@
+using UnityEngine;
+using Rigidbody2D = UnityEngine.Rigidbody2D;
+using Vector2 = UnityEngine.Vector2;
+
+public class ZombiBody : MonoBehaviour
+{
+    public ZombiMove Zombi;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.CompareTag("Bulit"))
+        {
+            // A body hit costs 34 health, so three body hits kill a 100-health zombie.
+            Zombi.Helth = Zombi.Helth - 34;
+
+        }
+
+        // The current bar width is multiplied by the health fraction, so each update shrinks the
+        // bar compared with its last width.
+        Zombi.Helth_Bar.transform.localScale = new Vector3(Zombi.Helth_Bar.transform.localScale.x * Zombi.Helth / 100, 0.3f, 1);
+
+
+    }
+}
