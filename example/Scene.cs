@@ -67,8 +67,8 @@ public static class Scene
         p.fbs = Make("fbs", p.gunROT, -4, 0);
         p.Player_HelthBar = Make("Player_HelthBar", player, 0, 3);
         p.Player_HelthBar.transform.localScale = new Vector3(2, 0.75f, 1);
-        p.pointer = Make("pointer", player, 0, 0);
-        p.Cameraa = Make("Camera", player, 0, 0).transform;
+        p.pointer = Make("pointer", null, 0, 0);
+        p.Cameraa = Make("Camera", null, 0, 0).transform;
         p.Cameraa.gameObject.AddComponent<Camera>();
         (p.bulit, p.Grinade) = (bulit, grinade);
 

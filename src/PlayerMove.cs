@@ -78,14 +78,6 @@ public class PlayerMove : MonoBehaviour
             // depends on how the gun is rotated.
             newBulitForce.GetComponent<Bulit>().Dir = fbs.transform.position - bulitSpawn.transform.position;
         }
-        Vector3 Dir = Camera.main.ScreenToWorldPoint(Input.mousePosition) - gunROT.transform.position;
-        Dir.z = 0;
-        float angle = Mathf.Atan2(Dir.y, Dir.x) * Mathf.Rad2Deg;
-        // Flip180 is applied here before it is updated below, so the gun lags a frame after the
-        // player turns.
-        gunROT.transform.rotation = Quaternion.Euler(0, 0, angle + Flip180);
-
-
         if (Camera.main.ScreenToWorldPoint(Input.mousePosition).x > transform.position.x)
         {
             // Negative x scale mirrors the player to face the cursor. The 180 offset keeps the gun
@@ -98,6 +90,11 @@ public class PlayerMove : MonoBehaviour
             transform.localScale = new Vector3(0.4f, 0.4f, 1f);
             Flip180 = 180;
         }
+        Vector3 Dir = Camera.main.ScreenToWorldPoint(Input.mousePosition) - gunROT.transform.position;
+        Dir.z = 0;
+        float angle = Mathf.Atan2(Dir.y, Dir.x) * Mathf.Rad2Deg;
+        gunROT.transform.rotation = Quaternion.Euler(0, 0, angle + Flip180);
+
 
         if (Input.GetMouseButtonDown(1))
         {
@@ -119,13 +116,11 @@ public class PlayerMove : MonoBehaviour
         {
             StartCoroutine(HelthUp());
         }
-        Player_HelthBar.transform.localScale = new Vector3(BarLength* Player_Helth/100, 0.75f, 1);
-        // Clamping happens after the bar update, so the bar can be drawn from a negative value for
-        // one frame.
         if (Player_Helth < 0)
         {
             Player_Helth = 0;
         }
+        Player_HelthBar.transform.localScale = new Vector3(BarLength* Player_Helth/100, 0.75f, 1);
 
     }
     private void OnTriggerStay2D(Collider2D collision)

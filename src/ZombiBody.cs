@@ -26,9 +26,7 @@ public class ZombiBody : MonoBehaviour
 
         }
 
-        // The current bar width is multiplied by the health fraction, so each update shrinks the
-        // bar compared with its last width.
-        Zombi.Helth_Bar.transform.localScale = new Vector3(Zombi.Helth_Bar.transform.localScale.x * Zombi.Helth / 100, 0.3f, 1);
+        Zombi.Helth_Bar.transform.localScale = new Vector3(2.5f * Zombi.Helth / 100, 0.3f, 1);
 
 
     }

@@ -41,7 +41,7 @@ public class ZombiHed : MonoBehaviour
             // A head hit costs 67 health, so two head hits kill even one that has taken no body
             // damage.
             Zombi.Helth = Zombi.Helth - 67;
-            Zombi.Helth_Bar.transform.localScale = new Vector3(Zombi.Helth_Bar.transform.localScale.x * Zombi.Helth / 100, 0.3f, 1);
+            Zombi.Helth_Bar.transform.localScale = new Vector3(2.5f * Zombi.Helth / 100, 0.3f, 1);
             // The RB null check means the head can come off only once, even if more bullets hit
             // it.
             if (RB == null && Zombi.Helth <= 0) 

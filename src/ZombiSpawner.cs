@@ -39,7 +39,7 @@ public class ZombiSpawner : MonoBehaviour
         }
         if (new_Wave)
         {
-            for (int i = 0; i < Waves; i++)
+            for (int i = CurrentZombis; i < Waves; i++)
             {
                 // ONOFFCoroten lets only one spawn coroutine run at a time, so the loop adds at
                 // most one zombie per delay.

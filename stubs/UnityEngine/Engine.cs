@@ -36,11 +36,10 @@ namespace UnityEngine
 
         public static List<T> Live<T>() => objects.Where(o => o.live).SelectMany(o => o.comps).OfType<T>().ToList();
 
-        // Calls the message on every started script, as the engine does for FixedUpdate and Update.
+        // Calls the message on every live script; in a frame they have all started by then.
         public static void Send(string message)
         {
-            foreach (var b in Live<MonoBehaviour>())
-                if (b.started) Call(b, message);
+            foreach (var b in Live<MonoBehaviour>()) Call(b, message);
         }
 
         static void Call(MonoBehaviour b, string message, params object[] args) =>
