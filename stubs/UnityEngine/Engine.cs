@@ -51,7 +51,8 @@ namespace UnityEngine
             foreach (var b in Live<MonoBehaviour>())
                 if (!b.started) { b.started = true; Call(b, "Start"); }
             Send("FixedUpdate");
-            foreach (var r in Live<Rigidbody2D>()) Move(r);
+            var solid = Colliders().Where(c => !c.isTrigger).ToList();
+            foreach (var r in Live<Rigidbody2D>()) Move(r, solid);
             Triggers();
             Send("Update");
             foreach (var c in routines.ToList())
@@ -115,11 +116,10 @@ namespace UnityEngine
         }
 
         // Gravity, then the move; solid colliders are pushed out of solid colliders that belong to no body.
-        static void Move(Rigidbody2D r)
+        static void Move(Rigidbody2D r, List<Collider2D> solid)
         {
             r.velocity = r.velocity + new Vector2(0, -9.81f * r.gravityScale * dt);
             r.transform.position = (Vector2)r.transform.position + r.velocity * dt;
-            var solid = Colliders().Where(c => !c.isTrigger).ToList();
             foreach (var c in solid.Where(c => c.body == r))
                 foreach (var s in solid.Where(s => s.body == null))
                 {

@@ -40,7 +40,6 @@ namespace UnityEngine
         internal float z;
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { z = z };
         public static Quaternion Euler(Vector3 v) => Euler(v.x, v.y, v.z);
-        public static Quaternion operator *(Quaternion a, Quaternion b) => Euler(0, 0, a.z + b.z);
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
             float c = MathF.Cos(q.z / Mathf.Rad2Deg), s = MathF.Sin(q.z / Mathf.Rad2Deg);
