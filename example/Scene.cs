@@ -15,12 +15,11 @@ public static class Scene
         return g;
     }
 
-    static Collider2D Box(GameObject g, float w, float h, bool trigger = false)
+    static void Box(GameObject g, float w, float h, bool trigger = false)
     {
         var c = g.AddComponent<Collider2D>();
         c.size = new Vector2(w, h);
         c.isTrigger = trigger;
-        return c;
     }
 
     public static UI Build()
