@@ -21,7 +21,7 @@ public class Bulit : MonoBehaviour
         // The direction is normalized, so the bullet's speed equals Speed no matter how far fbs
         // sits from the spawn point.
         GetComponent<Rigidbody2D>().velocity = Dir.normalized * Speed;
-        transform.rotation = Quaternion.Euler(Dir);
+        transform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(Dir.y, Dir.x) * Mathf.Rad2Deg);
         // Unparenting keeps the bullet from following later moves of whatever object spawned it.
         this.gameObject.transform.SetParent(null);
 

@@ -125,8 +125,7 @@ public class PlayerMove : MonoBehaviour
     }
     private void OnTriggerStay2D(Collider2D collision)
     {
-        // Contact with a zombie costs 10 health. The 0.01 second gate is shorter than most frames,
-        // so in practice this is per physics step.
+        // Contact with a zombie costs 10 health, at most once every 0.5 seconds.
         if (collision.CompareTag("zombi") && Wating)
         {
             StartCoroutine(Delay());
@@ -139,7 +138,7 @@ public class PlayerMove : MonoBehaviour
         Player_Helth -= 10;
         Player_HelthBar.transform.localScale = new Vector3(BarLength * Player_Helth / 100, 0.75f, 1);
         Wating = false;
-        yield return new WaitForSeconds(0.01f);
+        yield return new WaitForSeconds(0.5f);
         Wating = true;
     }
     IEnumerator HelthUp()

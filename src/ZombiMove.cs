@@ -146,7 +146,9 @@ public class ZombiMove : MonoBehaviour
     }
     void Jump ()
     {
-        RD.AddForce(Vector2.up * JumpPower, ForceMode2D.Impulse);
+        // A rising zombie does not jump again, so a wall seen for several steps gives one jump.
+        if (RD.velocity.y <= 0)
+            RD.AddForce(Vector2.up * JumpPower, ForceMode2D.Impulse);
 
     }
     void die()

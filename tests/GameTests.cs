@@ -151,10 +151,10 @@ public class GameTests
     public void TouchingZombiTakesPlayerHealthThatGrowsBack()
     {
         var z = Zombi(0.5f);
-        Run(0.08f);
-        Assert.Equal(80, player.Player_Helth);
-        Assert.Equal(1.6f, player.Player_HelthBar.transform.localScale.x, 0.001f);
-        for (int i = 0; i < 100; i++)
+        Run(0.4f);
+        Assert.Equal(90, player.Player_Helth);
+        Assert.Equal(1.8f, player.Player_HelthBar.transform.localScale.x, 0.001f);
+        for (int i = 0; i < 400; i++)
         {
             Engine.Frame();
             Assert.True(player.Player_HelthBar.transform.localScale.x >= 0);
@@ -169,7 +169,10 @@ public class GameTests
     [Fact]
     public void ZombisChaseJumpWallsPushApartAndRunLeftInZone1()
     {
-        var (chaser, a, b, zoned) = (Zombi(12, 2), Zombi(-5, 2), Zombi(-4.5f, 2), Zombi(-30, 2));
+        var (chaser, a, b, zoned, climber) = (Zombi(12, 2), Zombi(-5, 2), Zombi(-4.5f, 2), Zombi(-30, 2), Zombi(17.5f, 2));
+        var wall = new GameObject("ground") { tag = "ground", layer = Scene.WallLayer };
+        wall.transform.position = new Vector3(16.5f, 1.5f, 0);
+        wall.AddComponent<Collider2D>().size = new Vector2(0.5f, 3);
         Run(0.5f);
         Assert.Equal(1, chaser.transform.localScale.x);
         Assert.Equal(11, chaser.transform.position.x, 0.1f);
@@ -179,7 +182,11 @@ public class GameTests
         foreach (var h in Engine.Live<ZombiHed>())
             PointsAt(player.transform.position + Vector3.up * h.look - h.transform.position,
                 h.transform.rotation * new Vector3(-h.Zombi.transform.localScale.x, 0, 0));
-        Run(3.5f);
+        for (int i = 0; i < 175; i++)
+        {
+            Engine.Frame();
+            Assert.True(climber.RD.velocity.y <= climber.JumpPower + 0.01f);
+        }
         Assert.True(chaser.transform.position.x < 7.5f);
         Assert.Equal(1, chaser.transform.position.y, 0.01f);
     }

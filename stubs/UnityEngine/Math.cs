@@ -39,7 +39,6 @@ namespace UnityEngine
     {
         internal float z;
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { z = z };
-        public static Quaternion Euler(Vector3 v) => Euler(v.x, v.y, v.z);
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
             float c = MathF.Cos(q.z / Mathf.Rad2Deg), s = MathF.Sin(q.z / Mathf.Rad2Deg);
