@@ -169,10 +169,7 @@ public class GameTests
     [Fact]
     public void ZombisChaseJumpWallsPushApartAndRunLeftInZone1()
     {
-        var (chaser, a, b, zoned, climber) = (Zombi(12, 2), Zombi(-5, 2), Zombi(-4.5f, 2), Zombi(-30, 2), Zombi(17.5f, 2));
-        var wall = new GameObject("ground") { tag = "ground", layer = Scene.WallLayer };
-        wall.transform.position = new Vector3(16.5f, 1.5f, 0);
-        wall.AddComponent<Collider2D>().size = new Vector2(0.5f, 3);
+        var (chaser, a, b, zoned) = (Zombi(12, 2), Zombi(-5, 2), Zombi(-4.5f, 2), Zombi(-30, 2));
         Run(0.5f);
         Assert.Equal(1, chaser.transform.localScale.x);
         Assert.Equal(11, chaser.transform.position.x, 0.1f);
@@ -182,6 +179,10 @@ public class GameTests
         foreach (var h in Engine.Live<ZombiHed>())
             PointsAt(player.transform.position + Vector3.up * h.look - h.transform.position,
                 h.transform.rotation * new Vector3(-h.Zombi.transform.localScale.x, 0, 0));
+        var wall = new GameObject("ground") { tag = "ground", layer = Scene.WallLayer };
+        wall.transform.position = new Vector3(16.5f, 1.5f, 0);
+        wall.AddComponent<Collider2D>().size = new Vector2(0.5f, 3);
+        var climber = Zombi(17.5f, 2);
         for (int i = 0; i < 175; i++)
         {
             Engine.Frame();
