@@ -1,6 +1,4 @@
 using UnityEngine;
-using Rigidbody2D = UnityEngine.Rigidbody2D;
-using Vector2 = UnityEngine.Vector2;
 
 public class ZombiBody : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using static ZombiMove;
 
 public class ZombiHed : MonoBehaviour
 {

@@ -1,8 +1,4 @@
 using UnityEngine;
-using Rigidbody2D = UnityEngine.Rigidbody2D;
-using Vector2 = UnityEngine.Vector2;
-using Collider2D = UnityEngine.Collider2D;
-using LayerMask = UnityEngine.LayerMask;
 
 /// <summary>
 /// This chases the player horizontally, jumps at walls tagged "ground", and pushes away from nearby
