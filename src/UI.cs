@@ -28,12 +28,12 @@ public class UI : MonoBehaviour
         if (PlayerCode.Player_Helth <= 0) 
         {
             youdied.SetActive(true);
-            StartCoroutine(f());
+            StartCoroutine(QuitDelay());
         }
            
         
     }
-    IEnumerator f()
+    IEnumerator QuitDelay()
     {
         yield return new WaitForSeconds(5);
         Application.Quit();
