@@ -70,12 +70,12 @@ public class PlayerMove : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0))
         {
-            GameObject newBulitForce;
-            newBulitForce = Instantiate(bulit, bulitSpawn.transform.position, gunROT.transform.rotation);
-            newBulitForce.transform.localScale = new Vector3(1, 1, 1);
+            GameObject newBulit;
+            newBulit = Instantiate(bulit, bulitSpawn.transform.position, gunROT.transform.rotation);
+            newBulit.transform.localScale = new Vector3(1, 1, 1);
             // Bullet direction comes from the spawn point toward fbs, not from the mouse, so it
             // depends on how the gun is rotated.
-            newBulitForce.GetComponent<Bulit>().Dir = fbs.transform.position - bulitSpawn.transform.position;
+            newBulit.GetComponent<Bulit>().Dir = fbs.transform.position - bulitSpawn.transform.position;
         }
         if (Camera.main.ScreenToWorldPoint(Input.mousePosition).x > transform.position.x)
         {
